@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class Fish : MonoBehaviour
+{
+    FishBait bait;
+    public float maxSpeed;
+    public float acceleration;
+    public float attack;
+    Rigidbody2D rb;
+    SpriteRenderer sr;
+    System.Random rand;
+
+    public WaveScript waves;
+
+    AudioSource[] audioSources;
+
+    // Start is called before the first frame update
+    void Awake()
+    {
+        bait = FindObjectOfType<FishBait>();
+        rb = GetComponent<Rigidbody2D>();
+        sr = GetComponent<SpriteRenderer>();
+        waves = FindObjectOfType<WaveScript>();
+        audioSources = gameObject.GetComponents<AudioSource>();
+        rand = new System.Random();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        var x = bait.transform.position.x - transform.position.x;
+        var y = bait.transform.position.y - transform.position.y;
+
+        // Velocity grows with the distance to the bait and is then capped per axis by maxSpeed.
+        // For example, acceleration 2 and distance 3 give 6, unless maxSpeed is lower.
+        var playerVelocityX = acceleration * x;
+        var playerVelocityY = acceleration * y;
+
+        float angle;
+
+        var targetAngle = Mathf.Atan2(y, x);
+        // The sprite is flipped for targets on the right. For targets on the left, 180 degrees is
+        // subtracted so the unflipped sprite is not drawn upside down.
+        if (targetAngle > -Mathf.PI / 2 && targetAngle < Mathf.PI / 2)
+        {
+            sr.flipX = true;
+            angle = targetAngle * 180 / Mathf.PI; // in degrees
+        }
+        else
+        {
+            sr.flipX = false;
+            angle = targetAngle * 180 / Mathf.PI - 180; // in degrees
+        }
+
+        var speedX = playerVelocityX > 0 ? Mathf.Min(playerVelocityX, maxSpeed) : Mathf.Max(playerVelocityX, -maxSpeed);
+        var speedY = playerVelocityY > 0 ? Mathf.Min(playerVelocityY, maxSpeed) : Mathf.Max(playerVelocityY, -maxSpeed);
+
+        var playerVelocity = new Vector2(speedX, speedY);
+
+        var damping = 0.1f;
+        // Rotation only changes beyond 0.1 units from the bait, which stops jitter when atan2 gets
+        // tiny offsets.
+        if (x > damping || x < -damping || y > damping || y < -damping)
+        {
+            transform.rotation = Quaternion.Euler(0f, 0f, angle);
+        }
+
+        rb.velocity = playerVelocity;
+
+        // Fish stay inside the boundary and at least 1.5 units below the wave top border.
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x, GameControllerScript.gameController.gameBoundary.xMin, GameControllerScript.gameController.gameBoundary.xMax), Mathf.Clamp(transform.position.y, GameControllerScript.gameController.gameBoundary.yMin, waves.topBorder - 1.5f), transform.position.z);
+    }
+
+    void OnCollisionEnter2D(Collision2D col)
+    {
+        if (col.gameObject.tag == "Diver")
+        {
+            col.gameObject.transform.GetComponent<Diver>().LoseHP(attack);
+            // One of the first two audio sources is picked, so the fish needs at least two. The
+            // pitch steps by 0.08, from 0.6 to 1.32.
+            int i = rand.Next(0, 2);
+            audioSources[i].pitch = 0.6f + rand.Next(0, 10) * 0.08f;
+            audioSources[i].Play();
+        }
+        if (col.gameObject.tag == "Ship")
+        {
+            Die();
+        }
+
+    }
+
+    void Die()
+    {
+        Debug.Log("FISH IS DYING!!");
+    }
+
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class IntroStates : MonoBehaviour
+{
+    /// <summary>
+    /// Holds sprites and a renderer; the script itself does nothing.
+    /// </summary>
+    public Sprite[] sprity;
+    public SpriteRenderer screen;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
