@@ -99,13 +99,14 @@ public class GameControllerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Called at the start of each Game scene to bind that scene's objects and reset the score.
+    /// Called at the start of each Game scene to bind that scene's objects and reset the score and HP.
     /// </summary>
     public void Prepare()
     {
         scoreText = GameObject.Find("scoreText").GetComponent<Text>();
         castleImage = GameObject.Find("CastleBuilding");
         score = 0;
+        HP = maxHP;
     }
 
     public void LoseHP(int attack)
