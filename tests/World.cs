@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from an empty world with the example's scenes and a high score folder of its own.
-public abstract class World
+public abstract class World : System.IDisposable
 {
     protected readonly string highScoreFile;
 
@@ -18,6 +18,8 @@ public abstract class World
         highScoreFile = Path.Combine(Application.persistentDataPath, "highscore.dat");
         Scenes.Register();
     }
+
+    public void Dispose() => Directory.Delete(Application.persistentDataPath, true);
 
     // The load takes effect at the end of the first frame; the second starts the scene.
     protected static void Load(string scene)

@@ -57,10 +57,7 @@ namespace UnityEngine
                 foreach (var i in invokes.Where(i => i.time <= Time.time).ToList())
                 {
                     invokes.Remove(i);
-                    if (!i.target.destroyed && !i.target.gameObject.dying)
-                    {
-                        Call(i.target, i.method);
-                    }
+                    Call(i.target, i.method);
                 }
                 foreach (var d in doomed.Where(d => d.time <= Time.time).ToList())
                 {
@@ -155,6 +152,7 @@ namespace UnityEngine
             }
             foreach (var o in target.Tree().ToList())
             {
+                // OnDestroy comes even after Destroy(obj, 0).
                 o.dying = false;
                 foreach (var b in o.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList())
                 {
