@@ -102,8 +102,10 @@ namespace UnityEngine
             pending = null;
         }
 
-        static List<MonoBehaviour> Live() =>
-            objects.Where(o => !o.dying).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToList();
+        // The components of a type on objects in play that Destroy has not been called on.
+        internal static IEnumerable<T> InPlay<T>() => objects.Where(o => !o.dying).SelectMany(o => o.components).OfType<T>();
+
+        static List<MonoBehaviour> Live() => InPlay<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToList();
 
         // Calls a behaviour's method by name, public or private, if it has one; a destroyed one gets no call.
         internal static void Call(MonoBehaviour b, string name, object arg = null)

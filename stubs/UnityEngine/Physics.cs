@@ -76,14 +76,12 @@ namespace UnityEngine
         static readonly Vector2 gravity = new Vector2(0, -9.81f);
         internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        static IEnumerable<T> InPlay<T>() => Host.objects.Where(o => !o.dying).SelectMany(o => o.components).OfType<T>();
-
-        static List<Collider2D> Colliders() => InPlay<Collider2D>().Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => Host.InPlay<Collider2D>().Where(c => c.enabled).ToList();
 
         internal static void Step()
         {
             float dt = Time.fixedDeltaTime;
-            foreach (var body in InPlay<Rigidbody2D>().ToList())
+            foreach (var body in Host.InPlay<Rigidbody2D>().ToList())
             {
                 body.velocity += (gravity * body.gravityScale + body.force / body.mass) * dt;
                 body.force = Vector2.zero;
