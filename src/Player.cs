@@ -15,6 +15,7 @@ public class Player : MonoBehaviour
     public GameObject sparks;
 
     private float nextSplash;
+    private bool jumpPressed;
 
     private WaveScript waveScript;
 
@@ -44,7 +45,7 @@ public class Player : MonoBehaviour
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, GameControllerScript.gameController.gameBoundary.xMin + boundaryMargin, GameControllerScript.gameController.gameBoundary.xMax - boundaryMargin), Mathf.Clamp(transform.position.y, GameControllerScript.gameController.gameBoundary.yMin + boundaryMargin, GameControllerScript.gameController.gameBoundary.yMax - boundaryMargin ), transform.position.z);
 
         // elektrovlna lol
-        if (Input.GetButtonDown("Jump") && Time.time >= nextSplash)
+        if (jumpPressed && Time.time >= nextSplash)
         {
             anim.SetTrigger("Power");
             // Every collider on the line from splashStart to splashRange is checked. Each wave
@@ -71,6 +72,17 @@ public class Player : MonoBehaviour
                 {
                 }
             }
+        }
+        jumpPressed = false;
+    }
+
+    // A press is read each frame and kept for the next physics step, since a frame may run none
+    // or several of them.
+    void Update()
+    {
+        if (Input.GetButtonDown("Jump"))
+        {
+            jumpPressed = true;
         }
     }
 

@@ -19,12 +19,14 @@ public class ShipController : MonoBehaviour
 
     float nextSplash;
     public bool logRotation;
+    bool dead;
 
     void FixedUpdate()
     {
-        // Maps the ship's x to the nearest wave sample index, assuming xPosition is evenly spaced.
-        // For example, 11 samples from 0 to 20 and x 8 give round(10 * 0.4) = 4.
-        int ind = Mathf.RoundToInt((waves.xPosition.Length - 1) * ((transform.position.x - waves.xPosition[0]) / (waves.xPosition[waves.xPosition.Length - 1] - waves.xPosition[0])));
+        // Maps the ship's x to the nearest wave sample index, assuming xPosition is evenly spaced,
+        // and past either end to the end sample. For example, 11 samples from 0 to 20 and x 8 give
+        // round(10 * 0.4) = 4.
+        int ind = Mathf.RoundToInt(Mathf.Clamp((waves.xPosition.Length - 1) * ((transform.position.x - waves.xPosition[0]) / (waves.xPosition[waves.xPosition.Length - 1] - waves.xPosition[0])), 0, waves.xPosition.Length - 1));
         
         // A ship below the water surface at its own x counts as sunk.
         if (transform.position.y < waves.yPosition[ind]) {
@@ -120,6 +122,13 @@ public class ShipController : MonoBehaviour
 
 
     void Die() {
+        // The ship goes only at the end of the frame, so a second call before then does nothing.
+        if (dead)
+        {
+            return;
+        }
+        dead = true;
+
         // A sunk ship scores 200 and drops 2 or 3 divers, since the int Random.Range excludes the
         // upper bound.
         GameControllerScript.gameController.score += 200;

@@ -129,13 +129,14 @@ public class WaveScript : MonoBehaviour
 		//and when force is calculated it updates acceleration, which updates velocity, which updates the springiness
 
 		//this timing thing is so the waves are consistant across all machines and not offset due to FPS
+		seaPhase += Time.fixedDeltaTime*(-seaSpeed);
+		if (seaPhase > 2 * Mathf.PI)
+			seaPhase -= 2 * (float)Mathf.PI;
+		else if (seaPhase < 0)
+			seaPhase += 2 * (float)Mathf.PI;
+		//(2pi and 0) are in the same spot on the wave, so when it leaves that range bring it back
 		for (int i = 0; i < xPosition.Length; i++)
 		{
-			seaPhase += Time.fixedDeltaTime*(-seaSpeed);
-			if (seaPhase > 2 * Mathf.PI)
-				seaPhase -= 2 * (float)Mathf.PI;
-			//(2pi and 0) are in the same spot on the wave, so when it gets too high just lower it
-
 			baseHeight[i] = topBorder + Mathf.Sin((xPosition[i] - xPosition[0])/seaLength + seaPhase) * seaAmplitude;
 			
 			// This is the spring force. It is applied once per fixed step, not scaled by time.

@@ -31,14 +31,19 @@ public class ShipTests : World
     }
 
     [Theory]
-    [InlineData(150, 0)]
-    [InlineData(180, 200)]
-    public void A_capsized_ship_sinks(float roll, int score)
+    [InlineData(8, 0.4f, 150, 0)]
+    [InlineData(8, 0.4f, 180, 200)]
+    [InlineData(8, -2, 180, 200)]
+    [InlineData(13, -2, 0, 200)]
+    public void A_ship_that_capsizes_or_goes_under_sinks_once(float x, float y, float roll, int score)
     {
         Load("Game");
-        Find<ShipController>().transform.rotation = Quaternion.Euler(0, 0, roll);
+        var ship = Find<ShipController>().transform;
+        ship.position = new Vector3(x, y);
+        ship.rotation = Quaternion.Euler(0, 0, roll);
         Host.Frame();
         Assert.Equal(score, Controller.score);
+        Assert.Equal(score / 200, All<DestroyedShip>().Length);
     }
 
     [Fact]

@@ -70,10 +70,11 @@ public class WorldTests : World
         Assert.Equal(200, Controller.score);
     }
 
+    // The press is read in the frame's Update and acted on at the next frame's physics step.
     static void Jump()
     {
         Input.Press("Jump");
-        Host.Frame();
+        Host.Frame(2);
     }
 
     static int Sparks() => All<Transform>().Count(t => t.gameObject.name == "Sparks");
