@@ -14,10 +14,10 @@ public class EndController : MonoBehaviour
 
         // This is negative when the run fell short of the best. It is zero when the run set the
         // best, since GameOver already copied score into highScore.
-        int x = GameControllerScript.gameController.score - GameControllerScript.gameController.highScore;
+        int difference = GameControllerScript.gameController.score - GameControllerScript.gameController.highScore;
 
 
-        delta.GetComponent<Text>().text = " " + x;
+        delta.GetComponent<Text>().text = " " + difference;
     }
 
     // Update is called once per frame

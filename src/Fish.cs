@@ -33,8 +33,8 @@ public class Fish : MonoBehaviour
 
         // Velocity grows with the distance to the bait and is then capped per axis by maxSpeed.
         // For example, acceleration 2 and distance 3 give 6, unless maxSpeed is lower.
-        var playerVelocityX = acceleration * x;
-        var playerVelocityY = acceleration * y;
+        var velocityX = acceleration * x;
+        var velocityY = acceleration * y;
 
         float angle;
 
@@ -52,20 +52,20 @@ public class Fish : MonoBehaviour
             angle = targetAngle * 180 / Mathf.PI - 180; // in degrees
         }
 
-        var speedX = playerVelocityX > 0 ? Mathf.Min(playerVelocityX, maxSpeed) : Mathf.Max(playerVelocityX, -maxSpeed);
-        var speedY = playerVelocityY > 0 ? Mathf.Min(playerVelocityY, maxSpeed) : Mathf.Max(playerVelocityY, -maxSpeed);
+        var speedX = velocityX > 0 ? Mathf.Min(velocityX, maxSpeed) : Mathf.Max(velocityX, -maxSpeed);
+        var speedY = velocityY > 0 ? Mathf.Min(velocityY, maxSpeed) : Mathf.Max(velocityY, -maxSpeed);
 
-        var playerVelocity = new Vector2(speedX, speedY);
+        var velocity = new Vector2(speedX, speedY);
 
-        var damping = 0.1f;
+        var deadZone = 0.1f;
         // Rotation only changes beyond 0.1 units from the bait, which stops jitter when atan2 gets
         // tiny offsets.
-        if (x > damping || x < -damping || y > damping || y < -damping)
+        if (x > deadZone || x < -deadZone || y > deadZone || y < -deadZone)
         {
             transform.rotation = Quaternion.Euler(0f, 0f, angle);
         }
 
-        rb.velocity = playerVelocity;
+        rb.velocity = velocity;
 
         // Fish stay inside the boundary and at least 1.5 units below the wave top border.
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, GameControllerScript.gameController.gameBoundary.xMin, GameControllerScript.gameController.gameBoundary.xMax), Mathf.Clamp(transform.position.y, GameControllerScript.gameController.gameBoundary.yMin, waves.topBorder - 1.5f), transform.position.z);

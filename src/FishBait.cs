@@ -13,10 +13,10 @@ public class FishBait : MonoBehaviour
 
         for (int i = 0; i < fishCount; i++)
         {
-            Vector3 bubblePos;
+            Vector3 spawnPos;
             // Fish spawn within half a unit of the bait, at z -3.
-            bubblePos = new Vector3(transform.position.x + Random.Range(-0.5f, 0.5f), transform.position.y + Random.Range(-0.5f, 0.5f), -3.0f);
-            Instantiate(fish, bubblePos, Quaternion.identity);
+            spawnPos = new Vector3(transform.position.x + Random.Range(-0.5f, 0.5f), transform.position.y + Random.Range(-0.5f, 0.5f), -3.0f);
+            Instantiate(fish, spawnPos, Quaternion.identity);
         }
         // The bait stands in for the cursor; GameOver shows it again.
         Cursor.visible = false;

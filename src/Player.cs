@@ -36,8 +36,8 @@ public class Player : MonoBehaviour
         var horAxis = Input.GetAxis("Horizontal") * Random.Range(3f, 4f);
         var vertAxis = Input.GetAxis("Vertical") * Random.Range(3f, 4f);
 
-        Vector2 Movement = new Vector2(horAxis, vertAxis);
-        rb.AddForce(Movement * 10);
+        Vector2 movement = new Vector2(horAxis, vertAxis);
+        rb.AddForce(movement * 10);
         // Velocity magnitude is capped at speed after the force is queued.
         rb.velocity = Vector2.ClampMagnitude(rb.velocity, speed);
 

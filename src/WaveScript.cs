@@ -139,10 +139,10 @@ public class WaveScript : MonoBehaviour
 		{
 			baseHeight[i] = topBorder + Mathf.Sin((xPosition[i] - xPosition[0])/seaLength + seaPhase) * seaAmplitude;
 			
-			// This is the spring force. It is applied once per fixed step, not scaled by time.
-			float height = springHardness * (yPosition[i] - baseHeight[i]) + Velocity[i] * damping;
+			// The spring force is applied once per fixed step, not scaled by time.
+			float force = springHardness * (yPosition[i] - baseHeight[i]) + Velocity[i] * damping;
 
-			Acceleration[i] = -height;
+			Acceleration[i] = -force;
 			// Position moves with the old velocity before the velocity takes the new acceleration.
 			yPosition[i] += Velocity[i];
 			Velocity[i] += Acceleration[i];
