@@ -47,8 +47,7 @@ public class Diver : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var y = transform.position.y;
-        if (!anim.GetBool("Swim") && y < startDepth - depth) {
+        if (!anim.GetBool("Swim") && transform.position.y < startDepth - depth) {
             StartSwimming();
         }
 

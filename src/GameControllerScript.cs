@@ -65,26 +65,25 @@ public class GameControllerScript : MonoBehaviour
                 GameOver();
             }
 
-            var x = HP;
             // The castle sprite gets worse as HP falls. Below 90% of maxHP it is bgImages[0], and
             // below 10% it is bgImages[4]. For example, HP 250 of 1000 gives bgImages[3].
-            if (x < 0.1 * maxHP)
+            if (HP < 0.1 * maxHP)
             {
                 castleImage.GetComponent<SpriteRenderer>().sprite = bgImages[4];
             }
-            else if (x < 0.3 * maxHP)
+            else if (HP < 0.3 * maxHP)
             {
                 castleImage.GetComponent<SpriteRenderer>().sprite = bgImages[3];
             }
-            else if (x < 0.5 * maxHP)
+            else if (HP < 0.5 * maxHP)
             {
                 castleImage.GetComponent<SpriteRenderer>().sprite = bgImages[2];
             }
-            else if (x < 0.7 * maxHP)
+            else if (HP < 0.7 * maxHP)
             {
                 castleImage.GetComponent<SpriteRenderer>().sprite = bgImages[1];
             }
-            else if (x < 0.9 * maxHP)
+            else if (HP < 0.9 * maxHP)
             {
                 castleImage.GetComponent<SpriteRenderer>().sprite = bgImages[0];
             }

@@ -35,14 +35,12 @@ public class ShipController : MonoBehaviour
 
         if (logRotation)
         {
-            var rot = transform.rotation;
-            Debug.Log(rot.eulerAngles);
+            Debug.Log(transform.rotation.eulerAngles);
         }
 
         // kontrola obrátenej lode
-        var temp = transform.rotation;
         // A roll between 160 and 200 degrees counts as capsized.
-        if (temp.eulerAngles.z > 160 && temp.eulerAngles.z < 200)
+        if (transform.rotation.eulerAngles.z > 160 && transform.rotation.eulerAngles.z < 200)
         {
             Die();
         }

@@ -84,7 +84,7 @@ public class WaveScript : MonoBehaviour
 			meshes[j].vertices = vertices; meshes[j].uv = uv; meshes[j].triangles = triangles;
 
 			//spawn the object that shows the mesh
-			meshObject[j] = (GameObject)Instantiate(waterMesh, Vector3.zero, Quaternion.identity);
+			meshObject[j] = Instantiate(waterMesh, Vector3.zero, Quaternion.identity);
 			meshObject[j].GetComponent<MeshFilter>().mesh = meshes[j];
 			meshObject[j].transform.parent = transform;
 			
@@ -131,9 +131,9 @@ public class WaveScript : MonoBehaviour
 		//this timing thing is so the waves are consistant across all machines and not offset due to FPS
 		seaPhase += Time.fixedDeltaTime*(-seaSpeed);
 		if (seaPhase > 2 * Mathf.PI)
-			seaPhase -= 2 * (float)Mathf.PI;
+			seaPhase -= 2 * Mathf.PI;
 		else if (seaPhase < 0)
-			seaPhase += 2 * (float)Mathf.PI;
+			seaPhase += 2 * Mathf.PI;
 		//(2pi and 0) are in the same spot on the wave, so when it leaves that range bring it back
 		for (int i = 0; i < xPosition.Length; i++)
 		{
@@ -205,7 +205,7 @@ public class WaveScript : MonoBehaviour
 			if (Mathf.Abs(velocity) <= 0.3f)
 			{
 				// Placed one unit further along z than the water and removed after two seconds.
-				GameObject splash = (GameObject)Instantiate(splashObject, new Vector3(xPosition[index], yPosition[index] + velocity * 1.1f, zDepth + 1), splashObject.transform.rotation);
+				GameObject splash = Instantiate(splashObject, new Vector3(xPosition[index], yPosition[index] + velocity * 1.1f, zDepth + 1), splashObject.transform.rotation);
 				Destroy(splash, 2);
 			}
 		}
