@@ -44,12 +44,12 @@ public class Fish : MonoBehaviour
         if (targetAngle > -Mathf.PI / 2 && targetAngle < Mathf.PI / 2)
         {
             sr.flipX = true;
-            angle = targetAngle * 180 / Mathf.PI; // in degrees
+            angle = targetAngle * Mathf.Rad2Deg; // in degrees
         }
         else
         {
             sr.flipX = false;
-            angle = targetAngle * 180 / Mathf.PI - 180; // in degrees
+            angle = targetAngle * Mathf.Rad2Deg - 180; // in degrees
         }
 
         var speedX = velocityX > 0 ? Mathf.Min(velocityX, maxSpeed) : Mathf.Max(velocityX, -maxSpeed);

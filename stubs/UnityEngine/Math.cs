@@ -68,6 +68,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
+        public const float Rad2Deg = 180f / PI;
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int RoundToInt(float f) => (int)Math.Round(f);
