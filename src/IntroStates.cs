@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Holds sprites and a renderer; the script itself does nothing.
+/// </summary>
 public class IntroStates : MonoBehaviour
 {
-    /// <summary>
-    /// Holds sprites and a renderer; the script itself does nothing.
-    /// </summary>
     public Sprite[] sprity;
     public SpriteRenderer screen;
 
